@@ -20,7 +20,7 @@ public class GameTests {
     static void Fresh(int stageId = 0) {
         GameManager.IsGameStart = GameManager.IsGameOver = GameManager.IsGameClear = false;
         GameManager.IsPlayOut = GameManager.IsStageClear = false;
-        GameManager.Score = GameManager.HightScore = 0;
+        GameManager.Score = GameManager.HighScore = 0;
         GameManager.LifeBall = 3;
         GameManager.stageId = stageId;
         Time.timeScale = 1;

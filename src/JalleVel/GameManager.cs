@@ -47,11 +47,11 @@ public class GameManager : MonoBehaviour {
 
     //ライフ
     private static int DefaultBallCount { get; } = 3;
-    private static string keyHightScore { get; set; } = "HightScore";
+    private static string keyHighScore { get; set; } = "HightScore";
 
     //プロパティ
     public static int Score { get; set; } = 0;
-    public static int HightScore { get; set; } = 0;
+    public static int HighScore { get; set; } = 0;
 
     // 得点変数
     public static int point100 = 100;
@@ -96,7 +96,7 @@ public class GameManager : MonoBehaviour {
         aud.volume = 0.3f;
 
         //ハイスコアの取得
-        HightScore = PlayerPrefs.GetInt(keyHightScore);
+        HighScore = PlayerPrefs.GetInt(keyHighScore);
 
         //ハイスコア表示
         UpdateScoreDisp();
@@ -225,16 +225,16 @@ public class GameManager : MonoBehaviour {
 
     internal static void UpdateScoreDisp() {
         // ハイスコアの更新
-        if (HightScore < Score) {
-            HightScore = Score;
+        if (HighScore < Score) {
+            HighScore = Score;
         }
 
-        txtScore.text = "Stage:" + (stageId + 1).ToString() + "   Score:" + Score.ToString() + "   HighScore:" + HightScore.ToString();
+        txtScore.text = "Stage:" + (stageId + 1).ToString() + "   Score:" + Score.ToString() + "   HighScore:" + HighScore.ToString();
     }
 
     internal static void InitGame() {
         // ハイスコアの設定
-        PlayerPrefs.SetInt(keyHightScore, HightScore);
+        PlayerPrefs.SetInt(keyHighScore, HighScore);
 
         //各種情報の初期化
         Score = 0;
@@ -303,6 +303,6 @@ public class GameManager : MonoBehaviour {
     }
 
     private void OnApplicationQuit() {
-        PlayerPrefs.SetInt(keyHightScore, HightScore);
+        PlayerPrefs.SetInt(keyHighScore, HighScore);
     }
 }

@@ -10,7 +10,7 @@ public class BlockMap : MonoBehaviour {
     public GameObject block06;
     public GameObject block07;
 
-    internal char[,] mapArry { get; set; } = new char[SizeX, SizeY];
+    internal char[,] mapArray { get; set; } = new char[SizeX, SizeY];
 
     // スタートの位置
     private float posX = -5.5f;
@@ -51,7 +51,7 @@ public class BlockMap : MonoBehaviour {
     internal void CreateBlock(int mapId) {
         // ブロックをMAPの配列に設定
         this.InitMap(mapId);
-        char[,] mapArry = this.mapArry;
+        char[,] mapArray = this.mapArray;
 
         for (int y = 0; y < SizeY; y++) {
             for (int x = 0; x < SizeX; x++) {
@@ -59,7 +59,7 @@ public class BlockMap : MonoBehaviour {
                 Vector3 pos = new Vector3(x + posX, y * 0.61f + posY, 0);
                 // ブロックのインスタンス化
                 GameObject block;
-                switch (mapArry[x, y]) {
+                switch (mapArray[x, y]) {
                     case '1':
                         block = Instantiate(block_01);
                         break;
@@ -94,27 +94,27 @@ public class BlockMap : MonoBehaviour {
     }
 
     internal void InitMap(int mapId) {
-        // ブロックデータをMapArryに設置
+        // ブロックデータをMapArrayに設置
         for (int y = 0; y < SizeY; y++) {
             for (int x = 0; x < SizeX; x++) {
                 switch (mapId) {
                     case 0:
-                        this.mapArry[x, y] = char.Parse(MapData.mapData0.Substring((y * SizeX) + x, 1));
+                        this.mapArray[x, y] = char.Parse(MapData.mapData0.Substring((y * SizeX) + x, 1));
                         break;
                     case 1:
-                        this.mapArry[x, y] = char.Parse(MapData.mapData1.Substring((y * SizeX) + x, 1));
+                        this.mapArray[x, y] = char.Parse(MapData.mapData1.Substring((y * SizeX) + x, 1));
                         break;
                     case 2:
-                        this.mapArry[x, y] = char.Parse(MapData.mapData2.Substring((y * SizeX) + x, 1));
+                        this.mapArray[x, y] = char.Parse(MapData.mapData2.Substring((y * SizeX) + x, 1));
                         break;
                     case 3:
-                        this.mapArry[x, y] = char.Parse(MapData.mapData3.Substring((y * SizeX) + x, 1));
+                        this.mapArray[x, y] = char.Parse(MapData.mapData3.Substring((y * SizeX) + x, 1));
                         break;
                     case 4:
-                        this.mapArry[x, y] = char.Parse(MapData.mapData4.Substring((y * SizeX) + x, 1));
+                        this.mapArray[x, y] = char.Parse(MapData.mapData4.Substring((y * SizeX) + x, 1));
                         break;
                     default:
-                        this.mapArry[x, y] = char.Parse(MapData.mapData4.Substring((y * SizeX) + x, 1));
+                        this.mapArray[x, y] = char.Parse(MapData.mapData4.Substring((y * SizeX) + x, 1));
                         break;
                 }
             }

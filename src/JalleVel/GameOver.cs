@@ -49,7 +49,7 @@ public class GameOver : MonoBehaviour {
         }
     }
 
-    IEnumerator CorPalyOut() {
+    IEnumerator CorPlayOut() {
         yield return new WaitForSeconds(1f);
 
         GameManager.IsPlayOut = true;

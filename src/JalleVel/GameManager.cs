@@ -252,7 +252,7 @@ public class GameManager : MonoBehaviour {
         aud.PlayOneShot(S_Block);
     }
 
-    internal static void AudioGameOut() {
+    internal static void AudioPlayOut() {
         aud.PlayOneShot(S_PlayOut);
     }
 

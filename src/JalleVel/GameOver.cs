@@ -40,7 +40,7 @@ public class GameOver : MonoBehaviour {
         } else {
             gameOverMessage.text = "!\nClick Start.";
             Destroy(collision.gameObject);
-            GameManager.AudioGameOut();
+            GameManager.AudioPlayOut();
 
             //ゲーム関係
             GameManager.UpdateLifeDisp();

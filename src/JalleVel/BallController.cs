@@ -73,14 +73,13 @@ public class BallController : MonoBehaviour {
     private void BallAngleCheck(Collision collision) {
         //パドルとの場合
         if (collision.gameObject.CompareTag("Player")) {
-            Vector3 hitPos = collision.transform.transform.position;
+            Vector3 hitPos = collision.transform.position;
 
             // 衝突地点からの新しい方向を割り出す = 跳ね返る方向
             Vector3 direction = (this.myTransform.position - hitPos).normalized;
 
             // 今の速度を取っておく
-            Vector3 vel2 = this.myRigidbody.velocity;
-            float speed = vel2.magnitude;
+            float speed = this.myRigidbody.velocity.magnitude;
 
             // 速度を合成する
             this.myRigidbody.velocity = (direction * speed);

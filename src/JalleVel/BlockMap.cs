@@ -51,7 +51,6 @@ public class BlockMap : MonoBehaviour {
     internal void CreateBlock(int mapId) {
         // ブロックをMAPの配列に設定
         this.InitMap(mapId);
-        char[,] mapArray = this.mapArray;
 
         for (int y = 0; y < SizeY; y++) {
             for (int x = 0; x < SizeX; x++) {
@@ -59,7 +58,7 @@ public class BlockMap : MonoBehaviour {
                 Vector3 pos = new Vector3(x + posX, y * 0.61f + posY, 0);
                 // ブロックのインスタンス化
                 GameObject block;
-                switch (mapArray[x, y]) {
+                switch (this.mapArray[x, y]) {
                     case '1':
                         block = Instantiate(block_01);
                         break;

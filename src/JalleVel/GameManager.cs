@@ -60,7 +60,7 @@ public class GameManager : MonoBehaviour {
     public static int point1000 = 1000;
     public static int point2000 = 2000;
 
-    public static int LifeBall = 3;
+    public static int LifeBall = DefaultBallCount;
 
     private static int startStageId = 0;
     public static int stageId = startStageId;

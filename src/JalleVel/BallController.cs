@@ -15,7 +15,7 @@ public class BallController : MonoBehaviour {
     // Use this for initialization
     private void Start() {
 
-        // Breadの場所に移動
+        // Paddleの場所に移動
         GameObject paddle = GameObject.Find("Player");
         this.transform.position = paddle.transform.position;
 
@@ -31,7 +31,7 @@ public class BallController : MonoBehaviour {
 
         // Blockの情報の取得
         blockTransform = GameObject.Find("Blocks").transform;
-        // AAudioSourceコンポーネントを取得
+        // AudioSourceコンポーネントを取得
         aud = GetComponent<AudioSource>();
     }
 

@@ -90,7 +90,7 @@ public class GameManager : MonoBehaviour {
         // スコア情報表示
         UpdateScoreDisp();
 
-        // AAudioSourceコンポーネントを取得
+        // AudioSourceコンポーネントを取得
         aud = GetComponent<AudioSource>();
         // SEの音量を３０％に設定
         aud.volume = 0.3f;
